@@ -23,14 +23,14 @@ namespace MelviRo.Learn.Remoting {
         private static void Client() {
             TcpClientChannel c = new TcpClientChannel("802",null);
             ChannelServices.RegisterChannel(c,false);
-            RemotingConfiguration.RegisterActivatedClientType(typeof(RemoteData),"http://localhost:802/Test");
+            RemotingConfiguration.RegisterActivatedClientType(typeof(RemoteData),"tcp://localhost:802/Test");
             RemoteData data = Activator.CreateInstance(typeof(RemoteData)) as RemoteData;
             data.Where();
             data.Where();
             Console.WriteLine(string.Format("Is IsTransparentProxy : {0}", RemotingServices.IsTransparentProxy(data)));
         }
         [Serializable]
-        private class RemoteData {
+        private class RemoteData : MarshalByRefObject {
             private Guid id = Guid.NewGuid();
             public RemoteData() {
                 Console.WriteLine(DateTime.Now);

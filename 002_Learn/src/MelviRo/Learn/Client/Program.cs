@@ -16,8 +16,17 @@ namespace MelviRo.Learn.Client
             {
                 // Any failure is reduced to its message, so the End banner and the final ReadLine
                 // always run.
-                WCFClient client = new WCFClient();
-                client.ClientRun();
+                if (args.Length > 0 && args[0] == "RemotingClient")
+                {
+                    RemotingClient remotingClient = new RemotingClient();
+                    remotingClient.Reg();
+                    remotingClient.StartClient();
+                }
+                else
+                {
+                    WCFClient client = new WCFClient();
+                    client.ClientRun();
+                }
             }
             catch (Exception ex)
             {
