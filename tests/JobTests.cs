@@ -63,8 +63,9 @@ namespace MelviRo.Learn.Tests {
         public void RemotingTestKeepsOneSingletonAndTheCallContext() {
             string output = Run(MelviRoLearn, "RemotingTest", "\n");
             Assert.Contains("RemoteData in server", output);
-            Assert.Equal(3, Guids(output).Length);
-            Assert.Single(Guids(output).Distinct());
+            string[] guids = Guids(output);
+            Assert.Equal(3, guids.Length);
+            Assert.Single(guids.Distinct());
             Assert.Equal(2, Regex.Matches(output, "Test AppDomain:server").Count);
         }
 
@@ -72,8 +73,9 @@ namespace MelviRo.Learn.Tests {
         public void RemotingTest2ActivatesOneRemoteObject() {
             string output = Run(MelviRoLearn, "RemotingTest2", "\n");
             Assert.Equal(2, Regex.Matches(output, "RemoteData in server").Count);
-            Assert.Equal(2, Guids(output).Length);
-            Assert.Single(Guids(output).Distinct());
+            string[] guids = Guids(output);
+            Assert.Equal(2, guids.Length);
+            Assert.Single(guids.Distinct());
             Assert.Contains("Is IsTransparentProxy : True", output);
         }
 
