@@ -86,7 +86,8 @@ namespace MelviRo.Learn.Tests {
             string source = Path.Combine(scratch, "Water lilies2.jpg");
             File.Copy(Path.Combine(Path.GetDirectoryName(MelviRoLearn), "Water lilies2.jpg"), source);
             Finish(Start(MelviRoLearn, "WCFStream", scratch), "\n");
-            Assert.Equal(File.ReadAllBytes(source), File.ReadAllBytes(Path.Combine(scratch, "Water lilies.jpg")));
+            Assert.Equal(File.ReadAllBytes(source), File.ReadAllBytes(Path.Combine(scratch, "Upload/Water lilies.jpg")));
+            Assert.False(File.Exists(Path.Combine(scratch, "Water lilies.jpg")));
         }
     }
 }

@@ -18,7 +18,8 @@ namespace MelviRo.Learn.WCF {
 
     public class FileService : IFileService,IDisposable{
         public void Upload(FileData file) {
-            FileStream fs = new FileStream(Path.GetFileName(file.FileName), FileMode.Create);
+            Directory.CreateDirectory("Upload");
+            FileStream fs = new FileStream(Path.Combine("Upload", Path.GetFileName(file.FileName)), FileMode.Create);
             try {
                 BinaryWriter bw = new BinaryWriter(fs);
                 BinaryReader br = new BinaryReader(file.FileContent);

@@ -57,13 +57,15 @@ namespace MelviRo.Learn.WCF {
             EndpointAddress address = new EndpointAddress(new Uri("net.tcp://127.0.0.1:8080/myservice"), EndpointIdentity.CreateDnsIdentity("MyServer"), new AddressHeader[] { });
             ChannelFactory<IContract> factory = new ChannelFactory<IContract>(binding, address);
             factory.Credentials.ClientCertificate.SetCertificate(System.Security.Cryptography.X509Certificates.StoreLocation.CurrentUser, System.Security.Cryptography.X509Certificates.StoreName.My, System.Security.Cryptography.X509Certificates.X509FindType.FindBySubjectName, "Client1");
-            factory.Credentials.ServiceCertificate.Authentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.None;
+            factory.Credentials.ServiceCertificate.Authentication.CertificateValidationMode = System.ServiceModel.Security.X509CertificateValidationMode.PeerOrChainTrust;
             
             IContract proxy = factory.CreateChannel();
-            Console.WriteLine(string.Format("{0}Application Client is start at {1}", new String(' ', 3), DateTime.Now));
-            proxy.Test();
-            Console.WriteLine(string.Format("{0}Application Client is end at {1}", new String(' ', 3), DateTime.Now));
-            using (proxy as IDisposable) { }
+            using (factory)
+            using (proxy as IDisposable) {
+                Console.WriteLine(string.Format("{0}Application Client is start at {1}", new String(' ', 3), DateTime.Now));
+                proxy.Test();
+                Console.WriteLine(string.Format("{0}Application Client is end at {1}", new String(' ', 3), DateTime.Now));
+            }
         }
     }
 }

@@ -25,8 +25,12 @@ namespace MelviRo.Learn.WCF {
                 FileData file = new FileData();
                 file.FileName = "Water lilies.jpg";
                 file.FileContent = System.IO.File.Open("Water lilies2.jpg", FileMode.Open);
-                proxy.Upload(file);
-                file.FileContent.Close();
+                try {
+                    proxy.Upload(file);
+                }
+                finally {
+                    file.FileContent.Close();
+                }
             }
         }
     }

@@ -22,6 +22,7 @@ namespace MelviRo.Learn.WCF
     {
         public void ClientRun()
         {
+            ContractServerClient myclient = null;
             try
             {
                 WSDualHttpBinding bind = new WSDualHttpBinding();
@@ -32,17 +33,17 @@ namespace MelviRo.Learn.WCF
                 // 通过 Callback 我们创建了一个回调的实例（就是类 Callback 的对象）。
                 // 然后在创建 ContractServerClient 的时候将这个对象传了过去。
                 // 系统自动将实例和对应的 Session 关联起来了，当callback有消息的时候会自动调用 IContractServerCallback 里实现的方法。
-                ContractServerClient myclient = new ContractServerClient(new InstanceContext(new Callback()), bind, address);
+                myclient = new ContractServerClient(new InstanceContext(new Callback()), bind, address);
                 Console.WriteLine("Client Begin DateTime:{0}", DateTime.Now);
                 // Test is two-way, so the End time prints only after the reply. The one-way
                 // callback may print before or after it.
                 myclient.Test();
                 Console.WriteLine("Client End DateTime:{0}", DateTime.Now);
-                // Close is skipped if Test throws, leaving the session to time out.
                 myclient.Close();
             }
             catch (Exception ex)
             {
+                if (myclient != null) myclient.Abort();
                 Console.WriteLine(ex.Message);
             }
         }
