@@ -25,7 +25,7 @@ namespace MelviRo.Learn.Remoting
         {
             // GetObject only builds a proxy without contacting the server, so a wrong address or a
             // down server first fails at AddUser.
-            MelviRo.Learn.RemoteInterface.IUserData userData = (MelviRo.Learn.RemoteInterface.IUserData)Activator.GetObject(typeof(MelviRo.Learn.RemoteInterface.IUserData), ConfigurationManager.AppSettings["UserDataUrl"]);
+            IUserData userData = (IUserData)Activator.GetObject(typeof(IUserData), ConfigurationManager.AppSettings["UserDataUrl"]);
             Console.WriteLine("please write you name : ");
             string userName = Console.ReadLine();
             Console.WriteLine("please write you nickname : ");
